@@ -1,0 +1,9 @@
+/// <summary>
+/// Scene names that the code loads by enum.
+/// </summary>
+public enum SceneNameList
+{
+    LoadingScene,
+    TutorialSelect,
+    TutorialMode
+}
