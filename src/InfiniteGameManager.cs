@@ -66,14 +66,14 @@ public class InfiniteGameManager : InGameManager {
 			}
 		}
 
-		// This block runs every frame after game over, so the high score write, upload coroutine
-		// and GameOverShow start repeatedly until the scene changes.
+		// This block runs every frame after game over, so the texts are written and GameOverShow
+		// starts again until the scene changes.
 		if (isGameOver)
 		{
 			canMove = false;
 
-			// Once PlayerPrefs holds the new score, highscore itself is not updated here, so the
-			// comparison stays true and the upload repeats each frame.
+			// A new high score is saved and uploaded once: highscore takes it, so later frames show
+			// it through the else branch.
 			if (score > highscore)
 			{
 				PlayerPrefs.SetInt ("highscore", score); //gameOver 상태에서 최고점갱신
@@ -83,6 +83,7 @@ public class InfiniteGameManager : InGameManager {
 				GameObject.Find ("GameOverHighScore").GetComponent<Text> ().text = score.ToString ("0"); //최고점수 텍스트 메세지를 다른걸로
 					
 				StartCoroutine (Highscores.GetInstance.UploadNewHighscore (PlayerPrefs.GetString ("username"), PlayerPrefs.GetInt ("highscore")));
+				highscore = score;
 
 			} else {
 
