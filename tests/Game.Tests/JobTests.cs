@@ -7,9 +7,6 @@ using Xunit;
 /// </summary>
 public class JobTests
 {
-    static readonly string[] ToInfinite = { "wait 8", "tap right", "wait 2", "click InfiniteButton", "wait 3" };
-    static readonly string[] ToSelect = { "wait 8", "tap right", "wait 2", "click TutorialButton", "wait 6" };
-
     static int Count(string output, string text)
     {
         return Regex.Matches(output, Regex.Escape(text)).Count;
@@ -96,7 +93,7 @@ public class JobTests
     public void TutorialSelectPagesMonthsAndStartsOnlyUnlockedRounds()
     {
         using Session session = new Session("username\tBob", "clearRound\t1");
-        string output = session.Play([.. ToSelect, "show", "click TutorialLeft", "show", "click TutorialRight", "click TutorialRight", "click Tutorial", "show", "click Cancel", "wait 3"]);
+        string output = session.Play([.. Session.ToSelect, "show", "click TutorialLeft", "show", "click TutorialRight", "click TutorialRight", "click Tutorial", "show", "click Cancel", "wait 3"]);
         string[] shows = Session.Shows(output);
 
         Assert.Equal("\"1 Year\" a=1", Session.Of(shows[0], "TutorialSelectTitle"));
@@ -113,8 +110,7 @@ public class JobTests
     public void ATutorialRoundExplainsClearsOffersNextAndEndsOnAHit()
     {
         using Session session = new Session("username\tBob");
-        string output = session.Play([.. ToSelect, "click Tutorial", "wait 0.5", "show", "wait 5", "tap right", "wait 0.5", "tap left", "wait 0.5",
-            "tap right", "tap right", "tap left", "tap left", "wait 2", "show", "click Again", "wait 20", "show"]);
+        string output = session.Play([.. Session.ToSelect, "click Tutorial", "wait 0.5", "show", .. Session.Lesson, "show", "click Again", "wait 20", "show"]);
         string[] shows = Session.Shows(output);
 
         Assert.Equal("\"Touch right to turn\" a=1", Session.Of(shows[0], "ExplainText"));
@@ -131,12 +127,14 @@ public class JobTests
     public void InfiniteModeEndsOnAHitAndUploadsTheNewHighScoreOnce()
     {
         using Session session = new Session("username\tBob");
-        string output = session.Play([.. ToInfinite, "show", "wait 60", "show", "click Again", "wait 1", "click Pause", "show", "click Resume", "click PauseExit", "wait 3"]);
-        string[] shows = Session.Shows(output);
+        string output = session.Play([.. Session.ToInfinite, "show", "hold right 0.5", "show", "wait 60", "show", "click Again", "wait 1", "click Pause", "show",
+            "click Resume", "click PauseExit", "wait 3"]);
+        string[] shows = Session.Shows(output).Skip(1).ToArray();
         string score = Session.Of(shows[1], "GameOverScore");
 
-        Assert.Equal("image rgba(1, 1, 1, 1), pos (1.5, 0, 0)", Session.Of(shows[0], "CircleR"));
-        Assert.Equal("image rgba(1, 1, 1, 1), pos (-1.5, 0, 0)", Session.Of(shows[0], "CircleB"));
+        Assert.Equal("image rgba(1, 1, 1, 1), pos (1.5, 0, 0)", Session.Of(Session.Shows(output)[0], "CircleR"));
+        Assert.Equal("image rgba(1, 1, 1, 1), pos (-1.5, 0, 0)", Session.Of(Session.Shows(output)[0], "CircleB"));
+        Assert.Equal("image rgba(1, 1, 1, 1), pos (0.08, -1.5, 0), turned 273", Session.Of(shows[0], "CircleR"));
         Assert.Equal(score, Session.Of(shows[1], "GameOverHighScore"));
         Assert.Equal("\"New Record\" a=1", Session.Of(shows[1], "NewScore"));
         Assert.Equal(1, Count(output, "/add/Bob/"));
@@ -151,7 +149,7 @@ public class JobTests
     public void TheLoadingScreenShowsADueInterstitialAndDownloadsBeforeTitle()
     {
         using Session session = new Session("username\tBob", "adPlay\t5");
-        string output = session.Play([.. ToInfinite, "click Pause", "click PauseExit", "wait 3"]);
+        string output = session.Play([.. Session.ToInfinite, "click Pause", "click PauseExit", "wait 3"]);
 
         Assert.Matches("scene LoadingScene\n> wait 3\n(.|\n)*interstitial shown\n(.|\n)*/pipe/\nscene Title", output);
         Assert.Contains("adPlay\t0", session.Prefs);
@@ -161,7 +159,7 @@ public class JobTests
     public void EachSceneFadesItsTrackInAndTheResultTrackPlaysOnceThroughAgain()
     {
         using Session session = new Session("username\tBob");
-        string output = session.Play([.. ToInfinite.Take(1), "show", .. ToInfinite.Skip(1), "show", "wait 60", "show", "click Again", "wait 1", "show"]);
+        string output = session.Play([.. Session.ToInfinite.Take(1), "show", .. Session.ToInfinite.Skip(1), "show", "wait 60", "show", "click Again", "wait 1", "show"]);
         string[] shows = Session.Shows(output);
 
         Assert.Equal("title volume 0.5 playing | - volume 0.5", Session.Of(shows[0], "audio"));
@@ -179,7 +177,7 @@ public class JobTests
     public void TheFpsReadoutShowsTheRateOrPause()
     {
         using Session session = new Session("username\tBob");
-        string[] shows = Session.Shows(session.Play([.. ToInfinite, "show", .. Enumerable.Repeat(new[] { "click Pause", "show", "click Resume", "wait 0.58" }, 36).SelectMany(c => c)]));
+        string[] shows = Session.Shows(session.Play([.. Session.ToInfinite, "show", .. Enumerable.Repeat(new[] { "click Pause", "show", "click Resume", "wait 0.58" }, 36).SelectMany(c => c)]));
 
         Assert.Equal("FPS : 60", Session.Of(shows[0], "label"));
         Assert.Contains(shows.Skip(1), s => Session.Of(s, "label") == "Pause");
@@ -189,7 +187,7 @@ public class JobTests
     public void TheBannerIsLoadedOnceAndShownOrHiddenAndAnalyticsAreLogged()
     {
         using Session session = new Session("username\tBob");
-        string output = session.Play([.. ToInfinite, "click Pause", "click PauseExit", "wait 3", "click TutorialButton", "wait 6"]);
+        string output = session.Play([.. Session.ToInfinite, "click Pause", "click PauseExit", "wait 3", "click TutorialButton", "wait 6"]);
         string[] lines = output.Split('\n').Where(l => l.StartsWith("banner") || l.StartsWith("analytics")).ToArray();
 
         Assert.Equal(new[]

@@ -20,6 +20,17 @@ public sealed class Session : IDisposable
     /// </summary>
     public static readonly string[] Login = { "wait 8", "type InputText Bob", "click IdOk", "wait 3", "tap right", "wait 2" };
 
+    /// <summary>
+    /// From the splash, with a stored name, to the infinite mode or to the tutorial select screen.
+    /// </summary>
+    public static readonly string[] ToInfinite = { "wait 8", "tap right", "wait 2", "click InfiniteButton", "wait 3" };
+    public static readonly string[] ToSelect = { "wait 8", "tap right", "wait 2", "click TutorialButton", "wait 6" };
+
+    /// <summary>
+    /// Month 1's touch lesson, from its start to its clear.
+    /// </summary>
+    public static readonly string[] Lesson = { "wait 5", "tap right", "wait 0.5", "tap left", "wait 0.5", "tap right", "tap right", "tap left", "tap left", "wait 2" };
+
     readonly string prefs = Path.GetTempFileName();
     readonly HttpClient client = new HttpClient();
     readonly Process board;
