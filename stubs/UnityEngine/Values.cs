@@ -13,11 +13,6 @@ namespace UnityEngine
             this.x = x;
             this.y = y;
         }
-
-        public override string ToString()
-        {
-            return string.Format("({0:0.##}, {1:0.##})", x, y);
-        }
     }
 
     public struct Vector3
