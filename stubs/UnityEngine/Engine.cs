@@ -86,8 +86,6 @@ namespace UnityEngine
             gameObject.destroyed = true;
             objects.Remove(gameObject);
             behaviours.RemoveAll(b => b.gameObject == gameObject);
-            foreach (Coroutine coroutine in coroutines.Where(c => c.owner.gameObject == gameObject))
-                coroutine.done = true;
         }
 
         internal static void Enable(MonoBehaviour behaviour)
