@@ -51,6 +51,10 @@ public class InfiniteGameManager : InGameManager {
 				}
 			}
 		}
+		else if (!isGameOver && Input.GetKeyDown(KeyCode.Escape))
+		{   //백키(ESC키)로 일시정지
+			PauseButton ();
+		}
 
 		if (!isGameOver)
 		{
@@ -59,11 +63,6 @@ public class InfiniteGameManager : InGameManager {
 			// during pause.
 			time += Time.deltaTime;
 			GameObject.Find ("Score").GetComponent<Text> ().text = score.ToString ("0");
-
-			if (Input.GetKeyDown(KeyCode.Escape))
-			{   //백키(ESC키)로 일시정지
-				PauseButton ();
-			}
 		}
 
 		// This block runs every frame after game over, so the texts are written and GameOverShow

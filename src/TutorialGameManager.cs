@@ -78,7 +78,7 @@ public class TutorialGameManager : InGameManager
             }
         }
 
-        if (canMove && Input.GetKeyDown(KeyCode.Escape))
+        else if (canMove && Input.GetKeyDown(KeyCode.Escape))
         {
             PauseButton();
         }

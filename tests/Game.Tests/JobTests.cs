@@ -146,6 +146,19 @@ public class JobTests
     }
 
     [Fact]
+    public void EscapePausesAndASecondEscapeResumesInBothModes()
+    {
+        using Session session = new Session("username\tBob", "clearRound\t1");
+        string[] escapes = { "key escape", "wait 0.2", "show", "key escape", "wait 0.5", "show" };
+        string output = session.Play([.. Session.ToInfinite, .. escapes, "click Pause", "click PauseExit", "wait 3", "click TutorialButton", "wait 6",
+            "click Tutorial", "wait 3.5", .. escapes]);
+        string[] shows = Session.Shows(output);
+
+        Assert.Equal(new[] { "", "at (0, 1500, 0)", "", "at (0, 1500, 0)" }, shows.Select(s => Session.Of(s, "GamePause")));
+        Assert.StartsWith("\nscene TutorialMode\n", shows[3]);
+    }
+
+    [Fact]
     public void TheLoadingScreenShowsADueInterstitialAndDownloadsBeforeTitle()
     {
         using Session session = new Session("username\tBob", "adPlay\t5");
