@@ -30,13 +30,13 @@ public class Logo : MonoBehaviour {
 		yield return new WaitForSeconds (2);
 
 		AsyncOperation async = SceneManager.LoadSceneAsync ( "Title" );
+		async.allowSceneActivation = false;
 
 		// readyTime 까지는 로딩이 진행되지만 그 이후에는 로딩이 중지되게 된다.
 		while (async.progress < readyTime)
 		{
 			yield return null;
 		}
-		async.allowSceneActivation = false;
 
 		// A local high score better than the server's is uploaded before the fresh download.
 		if (Highscores.GetInstance.playerHighscore < PlayerPrefs.GetInt("highscore"))

@@ -288,7 +288,7 @@ namespace UnityEngine
 
     /// <summary>
     /// progress climbs to 0.9 over three frames and waits there while allowSceneActivation is
-    /// false; then the scene swaps and isDone turns true.
+    /// false; once it is allowed there, the scene swaps in that frame and isDone turns true.
     /// </summary>
     public class AsyncOperation
     {
@@ -301,7 +301,7 @@ namespace UnityEngine
         {
             if (progress < 0.9f)
                 progress = Math.Min(0.9f, progress + 0.3f);
-            else if (allowSceneActivation)
+            if (progress >= 0.9f && allowSceneActivation)
             {
                 progress = 1;
                 isDone = true;
