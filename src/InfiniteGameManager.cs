@@ -65,8 +65,8 @@ public class InfiniteGameManager : InGameManager {
 			GameObject.Find ("Score").GetComponent<Text> ().text = score.ToString ("0");
 		}
 
-		// This block runs every frame after game over, so the texts are written and GameOverShow
-		// starts again until the scene changes.
+		// This block runs every frame after game over, so the texts are written again until the
+		// scene changes. GameOverShow starts once, in the first frame, while isMusic is still set.
 		if (isGameOver)
 		{
 			canMove = false;
@@ -91,7 +91,10 @@ public class InfiniteGameManager : InGameManager {
 
 			}
 
-			StartCoroutine ("GameOverShow");
+			if (isMusic)
+			{
+				StartCoroutine ("GameOverShow");
+			}
 		}
 
 		// isMusic is cleared first so the game-over music and sound start only once.

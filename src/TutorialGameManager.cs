@@ -93,7 +93,12 @@ public class TutorialGameManager : InGameManager
             GameObject.Find("GameOverScore").GetComponent<Text>().text = (TutorialSelect.round % 14).ToString("0");
             
             GameObject.Find("Again").GetComponent<Image>().sprite = again;
-            StartCoroutine("GameOverShow");
+            // isMusic is still set only in the first frame of the result, so the panel fades in
+            // once.
+            if (isMusic)
+            {
+                StartCoroutine("GameOverShow");
+            }
         }
 
         if (isClear)
@@ -109,7 +114,10 @@ public class TutorialGameManager : InGameManager
             GameObject.Find("GameOverScore").GetComponent<Text>().text = (TutorialSelect.round % 14).ToString("0");
             GameObject.Find("GameOverShow").GetComponent<Text>().text = "GameClear";
             GameObject.Find("Again").GetComponent<Image>().sprite = next;
-            StartCoroutine("GameOverShow");
+            if (isMusic)
+            {
+                StartCoroutine("GameOverShow");
+            }
         }
 
         // isMusic makes the music switch happen once. isLink is set so that the next round's Start

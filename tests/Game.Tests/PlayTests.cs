@@ -111,6 +111,32 @@ public class PlayTests
         Assert.Equal("again", GameObject.Find("Again").GetComponent<Image>().sprite.name);
     }
 
+    /// <summary>
+    /// Lost, cleared or ended in the endless mode, the result panel fades in once, over about a
+    /// second: half a second on, it is half shown and takes no input yet.
+    /// </summary>
+    [Fact]
+    public void TheResultPanelFadesInOnceOverASecond()
+    {
+        void HalfASecondOn()
+        {
+            for (int i = 0; i < 30; i++)
+                Engine.Frame();
+            CanvasGroup result = GameObject.Find("Result").GetComponent<CanvasGroup>();
+            Assert.InRange(result.alpha, 0.4f, 0.6f);
+            Assert.False(result.interactable);
+        }
+
+        Play(2, true, true);
+        HalfASecondOn();
+        Play(2, true);
+        HalfASecondOn();
+        Engine.Load("InfiniteMode");
+        Engine.Frame();
+        InGameManager.isGameOver = true;
+        HalfASecondOn();
+    }
+
     [Fact]
     public void InfiniteModeSendsTheFirstItemWhoseMultipleTheScoreIs()
     {
