@@ -49,13 +49,13 @@ public class Highscores : Singleton<Highscores>
     /// checkName loads the stored name; with no stored name, isLogin is set to false. This happens
     /// whether or not the download succeeded.
     /// </summary>
-    public IEnumerator DownloadNewHighscoreFronDatabase(bool checkName)
+    public IEnumerator DownloadNewHighscoreFromDatabase(bool checkName)
     {
         WWW www = new WWW(webURL + publicCode + "/pipe/");
         yield return www;
 
         if (string.IsNullOrEmpty(www.error))
-            FormatHishscores(www.text);
+            FormatHighscores(www.text);
         else
             Debug.Log("Error uploading : " + www.error);
         if (checkName)
@@ -64,7 +64,7 @@ public class Highscores : Singleton<Highscores>
         }
     }
 
-    void FormatHishscores(string textStream)
+    void FormatHighscores(string textStream)
     {
         // In the pipe format each line is one entry: field 0 is the name, field 1 the score and
         // field 5 the rank. A line with fewer fields, or non-numeric ones, throws.

@@ -31,7 +31,7 @@ public class LoadingScene : AllSceneCheck {
 			if ( nextStage.Equals ("Title") )
 			{
 				async.allowSceneActivation = false;
-				yield return StartCoroutine ( Highscores.GetInstance.DownloadNewHighscoreFronDatabase ( false ) );
+				yield return StartCoroutine ( Highscores.GetInstance.DownloadNewHighscoreFromDatabase ( false ) );
 				async.allowSceneActivation = true;
 			}
 

@@ -44,7 +44,7 @@ public class Logo : MonoBehaviour {
 			yield return StartCoroutine (Highscores.GetInstance.UploadNewHighscore ( PlayerPrefs.GetString("username"), PlayerPrefs.GetInt("highscore") ));
 		}
 
-		yield return StartCoroutine (Highscores.GetInstance.DownloadNewHighscoreFronDatabase ( true ));
+		yield return StartCoroutine (Highscores.GetInstance.DownloadNewHighscoreFromDatabase ( true ));
 
 
 		// readyTime 일 때 현업데이트 데이터를 받아옴으로써, 네트워크 지연을 최소화 한다. 씬의 로딩이 끝났지만,

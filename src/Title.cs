@@ -358,12 +358,12 @@ public class Title : AllSceneCheck
             if (!PlayerPrefs.GetInt("highscore").Equals(0))
             {
                 yield return StartCoroutine(Singleton<Highscores>.GetInstance.UploadNewHighscore(PlayerPrefs.GetString("username"), PlayerPrefs.GetInt("highscore")));
-                yield return StartCoroutine(Singleton<Highscores>.GetInstance.DownloadNewHighscoreFronDatabase(false));
+                yield return StartCoroutine(Singleton<Highscores>.GetInstance.DownloadNewHighscoreFromDatabase(false));
             }
             else
             {
                 yield return StartCoroutine(Singleton<Highscores>.GetInstance.UploadNewHighscore(PlayerPrefs.GetString("username"), 0));
-                yield return StartCoroutine(Singleton<Highscores>.GetInstance.DownloadNewHighscoreFronDatabase(false));
+                yield return StartCoroutine(Singleton<Highscores>.GetInstance.DownloadNewHighscoreFromDatabase(false));
             }
 
             // isLogin is set only after upload, download and ranking refresh all finish; the
