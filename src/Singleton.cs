@@ -7,20 +7,20 @@ using System;
 public class Singleton<T> where T : class, new()
 {
     private static object _syncobj = new Object();
-    private static volatile T _instacnce = null;
+    private static volatile T _instance = null;
 
     public static T GetInstance
     {
         get
         {
-            if (_instacnce == null)
+            if (_instance == null)
             {
                 lock (_syncobj)
                 {
-                    _instacnce = new T();
+                    _instance = new T();
                 }
             }
-            return _instacnce;
+            return _instance;
         }
     }
 }
