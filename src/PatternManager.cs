@@ -93,7 +93,7 @@ public class PatternManager : MonoBehaviour
                         Singleton<ObjectPool>.GetInstance.Active(backs);
                     }
                 }
-                yield return new WaitForSeconds(2.5f - (0.25f * ((float)round - 1) / 2) > 1f ? 2.5f - (0.25f * ((float)round - 1) / 2) : 1f);
+                yield return new WaitForSeconds(2.5f - (0.25f * (round - 1) / 2) > 1f ? 2.5f - (0.25f * (round - 1) / 2) : 1f);
             }
             yield return new WaitForSeconds(3f - (0.1f * (round - 1)) > 2.5f ? 3f - (0.1f * (round - 1)) : 2.5f);
             round++;
