@@ -66,7 +66,7 @@ public class InfiniteGameManager : InGameManager {
 		}
 
 		// This block runs every frame after game over, so the texts are written again until the
-		// scene changes. GameOverShow starts once, in the first frame, while isMusic is still set.
+		// scene changes.
 		if (isGameOver)
 		{
 			canMove = false;
@@ -90,17 +90,13 @@ public class InfiniteGameManager : InGameManager {
 				GameObject.Find ("GameOverHighScore").GetComponent<Text> ().text = highscore.ToString ("0"); //최고점수 텍스트 메세지를 다른걸로
 
 			}
-
-			if (isMusic)
-			{
-				StartCoroutine ("GameOverShow");
-			}
 		}
 
-		// isMusic is cleared first so the game-over music and sound start only once.
+		// isMusic is cleared first so the game-over music, sound and result fade start only once.
 		if (isGameOver == true && isMusic == true)
 		{
 			isMusic = false;
+			StartCoroutine ("GameOverShow");
 
 			Music.GetInstance.setBGMClip( gameOver, Option.BGM.volume, true );
 			Music.GetInstance.setSEClip( worried, Option.SEVolume );

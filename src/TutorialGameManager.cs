@@ -93,12 +93,6 @@ public class TutorialGameManager : InGameManager
             GameObject.Find("GameOverScore").GetComponent<Text>().text = (TutorialSelect.round % 14).ToString("0");
             
             GameObject.Find("Again").GetComponent<Image>().sprite = again;
-            // isMusic is still set only in the first frame of the result, so the panel fades in
-            // once.
-            if (isMusic)
-            {
-                StartCoroutine("GameOverShow");
-            }
         }
 
         if (isClear)
@@ -114,17 +108,14 @@ public class TutorialGameManager : InGameManager
             GameObject.Find("GameOverScore").GetComponent<Text>().text = (TutorialSelect.round % 14).ToString("0");
             GameObject.Find("GameOverShow").GetComponent<Text>().text = "GameClear";
             GameObject.Find("Again").GetComponent<Image>().sprite = next;
-            if (isMusic)
-            {
-                StartCoroutine("GameOverShow");
-            }
         }
 
-        // isMusic makes the music switch happen once. isLink is set so that the next round's Start
-        // leaves this track playing.
+        // isMusic makes the music switch and the result panel's fade happen once. isLink is set so
+        // that the next round's Start leaves this track playing.
         if (isGameOver && isMusic)
         {
             isMusic = false;
+            StartCoroutine("GameOverShow");
             Music.GetInstance.setBGMClip(gameOver, Option.BGM.volume, true);
             Music.GetInstance.setSEClip(worried, Option.SEVolume);
             Music.isLink = true;
@@ -132,6 +123,7 @@ public class TutorialGameManager : InGameManager
         if (isClear && isMusic)
         {
             isMusic = false;
+            StartCoroutine("GameOverShow");
             Music.GetInstance.setBGMClip(gameClear, Option.BGM.volume, true);
             Music.GetInstance.setSEClip(cheer, Option.SEVolume);
             Music.isLink = true;
